@@ -1,0 +1,40 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace SOLVIVIA.FendeNix
+{
+    public class BranenoForm : Form
+    {
+        public BranenoForm()
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            this.BackColor = BranenoColor.White;
+        }
+
+        /// <summary>
+        /// Static, so changing it affects every form.
+        /// </summary>
+        public static int BranenoFormBorderHalfWidth = 1;
+
+        protected override void OnPaint(PaintEventArgs pevent)
+        {
+            base.OnPaint(pevent);
+
+            Graphics g = pevent.Graphics;
+
+            // The pen is centred on the path, so insetting by the half width keeps the full stroke
+            // inside the client area; with half width 1 and Width 200, the rectangle spans x 1 to
+            // 199.
+            g.DrawPath(
+                new Pen(BranenoColor.PriGray, BranenoFormBorderHalfWidth * 2), 
+                BranenoDrawing.GetBorderPath(
+                    new Rectangle(
+                        BranenoFormBorderHalfWidth, 
+                        BranenoFormBorderHalfWidth,
+                        Width - BranenoFormBorderHalfWidth - 1,
+                        Height - BranenoFormBorderHalfWidth - 1),
+                    BranenoDrawing.BorderPath.BORDER_ALL));
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace SOLVIVIA.FendeNix
+{
+    using System;
+    using System.Windows.Forms;
+    using System.Drawing;
+    using System.Drawing.Drawing2D;
+
+    class BranenoMenuListItem : ToolStripMenuItem
+    {
+        private bool isMouseOver = false;
+
+        public BranenoMenuListItem()
+        {
+            Font = BranenoFont.BranenoFontNormal;
+            ForeColor = BranenoColor.PriGray;
+            BackColor = BranenoColor.White;
+        }
+
+        /// <summary>
+        /// Invalidate forces a repaint so the hover colours change as soon as the mouse enters or
+        /// leaves.
+        /// </summary>
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            isMouseOver = true;
+            Invalidate();
+            base.OnMouseEnter(e);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            isMouseOver = false;
+            Invalidate();
+            base.OnMouseLeave(e);
+        }
+
+        /// <summary>
+        /// Base painting is overwritten by Clear. On hover, the colours flip to white text on blue;
+        /// otherwise the item's own colours are used.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs pevent)
+        {
+            base.OnPaint(pevent);
+            Graphics g = pevent.Graphics;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+
+            var rect = new Rectangle(0, 0, Width - 1, Height - 1);
+            Color cfont = ForeColor;
+            if (isMouseOver)
+            {
+                g.Clear(BranenoColor.PriBlue);
+                cfont = BranenoColor.White;
+            }
+            else
+            {
+                g.Clear(BackColor);
+            }
+ 
+            var sf = new StringFormat();
+            // Text is left-aligned and vertically centred, which suits list entries, unlike the
+            // centred top-level items.
+            sf.Alignment = StringAlignment.Near;
+            sf.LineAlignment = StringAlignment.Center;
+            g.DrawString(Text, Font, new SolidBrush(cfont), rect, sf);
+            g.SmoothingMode = SmoothingMode.Default;
+        }
+
+    }
+}
