@@ -17,6 +17,18 @@ namespace SOLVIVIA.FendeNix
         /// </summary>
         public static int BranenoFormBorderHalfWidth = 1;
 
+        /// <summary>
+        /// A modal form hidden from its title strip ends its dialog as cancelled, as on Windows.
+        /// </summary>
+        protected override void OnVisibleChanged(System.EventArgs e)
+        {
+            if (!Visible && Modal && DialogResult == DialogResult.None)
+            {
+                DialogResult = DialogResult.Cancel;
+            }
+            base.OnVisibleChanged(e);
+        }
+
         protected override void OnPaint(PaintEventArgs pevent)
         {
             base.OnPaint(pevent);
