@@ -29,6 +29,10 @@ namespace FireHoseGUI.Tests
             File.WriteAllText(Path.Combine(folder, "rawprogram0.xml"), "<data><program filename=\"boot.img\"/><program filename=\"\"/><program filename=\"system.img\"/></data>");
             File.WriteAllText(Path.Combine(folder, "rawprogram1.xml"), "<data><program filename=\"missing.img\"/></data>");
             File.WriteAllText(Path.Combine(folder, "patch0.xml"), "<patches><patch/><patch/></patches>");
+            File.WriteAllText(Path.Combine(folder, "patch1.xml"), "<patches/>");
+            for (int i = 2; i <= 10; ++i) File.WriteAllText(Path.Combine(folder, "rawprogram" + i + ".xml"), "<data/>");
+            Directory.CreateDirectory(Path.Combine(folder, "other"));
+            File.WriteAllText(Path.Combine(folder, "other", "patch0.xml"), "<patches/>");
             return folder;
         }
 
@@ -59,6 +63,65 @@ namespace FireHoseGUI.Tests
             thread.Start();
             thread.Join();
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// Plays the user at each modal dialog that opens while open runs, one answer a dialog. A
+        /// dialog still open when the answers are used up is closed, and the test fails.
+        /// </summary>
+        private static void AnswerDialogs(Action open, params Action<Form>[] answers)
+        {
+            int next = 0, waited = 0;
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer() { Interval = 250 };
+            user.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal && form.Visible);
+                if (dialog == null) return;
+                if (next < answers.Length) answers[next++](dialog);
+                else if (++waited > 8) dialog.Close();
+            };
+            user.Start();
+            open();
+            user.Stop();
+            Assert.Equal(answers.Length, next);
+            Assert.Equal(0, waited);
+        }
+
+        private static void Click(Form form, string button)
+        {
+            Find<Button>(form, button).PerformClick();
+        }
+
+        /// <summary>
+        /// Mono's file dialog: the names typed into its file name box, then Open.
+        /// </summary>
+        private static Action<Form> ChooseFiles(string names)
+        {
+            return dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().Where(box => box.GetType() == typeof(ComboBox)).OrderBy(box => box.Top).First().Text = names;
+                dialog.Controls.OfType<Button>().Single(button => button.Text == "Open").PerformClick();
+            };
+        }
+
+        /// <summary>
+        /// Mono's folder dialog: the folder chosen, then OK.
+        /// </summary>
+        private static void ChooseFolder(Form dialog, string folder)
+        {
+            FolderBrowserDialog owner = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            owner.SelectedPath = folder;
+            dialog.Controls.OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+        }
+
+        /// <summary>
+        /// Mono's message box: its text, then OK.
+        /// </summary>
+        private static string ReadMessageBox(Form box)
+        {
+            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            box.Controls.OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+            return text;
         }
 
         private static bool PumpUntil(Func<bool> done, int milliseconds = 10000)
@@ -247,54 +310,142 @@ namespace FireHoseGUI.Tests
             OnUiThread(() =>
             {
                 List<string> messages = new List<string>();
-                EventWaitHandle server = new EventWaitHandle(false, EventResetMode.ManualReset, QC.SwDownloadDLL.SwDownload.ServerEventName);
-                System.Windows.Forms.Timer user = new System.Windows.Forms.Timer() { Interval = 200 };
-                user.Tick += (sender, e) =>
+                frmMain main = null;
+                using (EventWaitHandle server = new EventWaitHandle(false, EventResetMode.ManualReset, QC.SwDownloadDLL.SwDownload.ServerEventName))
                 {
-                    frmMessage message = Application.OpenForms.OfType<frmMessage>().FirstOrDefault(form => form.Visible);
-                    if (message == null) return;
-                    messages.Add(Find<Label>(message, "lblMessage").Text);
                     // OK while the server still runs asks again; once it is closed, OK lets the start go on.
-                    if (messages.Count == 2) server.Close();
-                    Find<Button>(message, "btnOK").PerformClick();
-                };
-                user.Start();
-                frmMain main = Start();
-                user.Stop();
-
-                Assert.True(messages.Count >= 2);
-                Assert.StartsWith("QPST Is running, You need to close the QPST server", messages[0]);
+                    AnswerDialogs(() => main = Start(),
+                        dialog => { messages.Add(Find<Label>(dialog, "lblMessage").Text); Click(dialog, "btnOK"); },
+                        dialog => { server.Close(); messages.Add(Find<Label>(dialog, "lblMessage").Text); Click(dialog, "btnOK"); });
+                }
+                Assert.StartsWith("QPST Is running, You need to close the QPST server", messages[1]);
                 Assert.True(main.Visible);
             });
         }
 
         [Fact]
-        public void SettingsOkKeepsTheEditsButNotABadNumber()
+        public void AdvanceSettingsOkKeepsTheEditsButNotABadNumberAndCancelDropsThem()
         {
+            DeviceList.Write(DeviceList.Port(5, @"USB\QDL\5"));
             OnUiThread(() =>
             {
-                List<string> log = new List<string>();
-                frmConfiguration settings = new frmConfiguration();
-                settings.UpdateLogCallbackFunction += log.Add;
-                settings.InitializeMember(49152, "eMMC", "8x26", false, 100, false, false, false, false);
-                settings.UpdateConfiguration();
-                settings.Show();
-                Find<TextBox>(settings, "txtMaxPayloadSize").Text = "12x";
-                Find<TextBox>(settings, "txtPacketNumber").Text = "64";
-                Find<ComboBox>(settings, "cmbDeviceType").Text = "NAND";
-                Find<CheckBox>(settings, "chkVerbose").Checked = true;
+                frmMain form = Start(DownloadArguments("false", "rawprogram0.xml"));
+                AnswerDialogs(() => Click(form, "btnConfiguration"), settings =>
+                {
+                    Find<TextBox>(settings, "txtMaxPayloadSize").Text = "12x";
+                    Find<ComboBox>(settings, "cmbDeviceType").Text = "NAND";
+                    Find<CheckBox>(settings, "chkAckRawDataEveryNumPackets").Checked = true;
+                    Find<TextBox>(settings, "txtPacketNumber").Text = "64";
+                    Click(settings, "btnOK");
+                });
+                AnswerDialogs(() => Click(form, "btnConfiguration"), settings =>
+                {
+                    Assert.Equal("NAND", Find<ComboBox>(settings, "cmbDeviceType").Text);
+                    Find<TextBox>(settings, "txtPlatform").Text = "9x07";
+                    Click(settings, "btnCancel");
+                });
+                List<string> log = Download(form, "btnDownload");
 
-                Find<Button>(settings, "btnCancel").PerformClick();
-                uint payload = 0, packets = 0;
-                string deviceType = null, platform = null;
-                bool everyPackets = true, ackRawData = true, skipWrite = true, alwaysValidate = true, verbose = false;
-                settings.GetMember(ref payload, ref deviceType, ref platform, ref everyPackets, ref packets, ref ackRawData, ref skipWrite, ref alwaysValidate, ref verbose);
-                Assert.Equal(new object[] { 49152u, "eMMC", 100u, false }, new object[] { payload, deviceType, packets, verbose });
+                Assert.Contains("Invalid max payload size to target in bytes:12x, Parameter Ignored.", log);
+                Assert.Contains(log, line => line.Contains("MaxPayloadSizeToTargetInBytes=49152 MemoryName=NAND TargetName=8x26 AckRawDataEveryNumPackets=64"));
+            });
+        }
 
-                Find<Button>(settings, "btnOK").PerformClick();
-                settings.GetMember(ref payload, ref deviceType, ref platform, ref everyPackets, ref packets, ref ackRawData, ref skipWrite, ref alwaysValidate, ref verbose);
-                Assert.Equal(new object[] { 49152u, "NAND", "8x26", 64u, true, false }, new object[] { payload, deviceType, platform, packets, verbose, skipWrite });
-                Assert.Equal(new[] { "Invalid max payload size to target in bytes:12x, Parameter Ignored." }, log);
+        [Fact]
+        public void DialogCloseBoxHidesTheDialog()
+        {
+            DeviceList.Write();
+            OnUiThread(() =>
+            {
+                frmMain form = Start();
+                Form dialog = null;
+                AnswerDialogs(() => Click(form, "btnConfiguration"), settings =>
+                {
+                    dialog = settings;
+                    Control strip = Find<Control>(settings, "menuConfiguration");
+                    MouseEventArgs closeBox = new MouseEventArgs(MouseButtons.Left, 1, strip.Width - 10, strip.Height / 2, 0);
+                    strip.GetType().GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { closeBox });
+                });
+                Assert.False(dialog.Visible);
+                // The main window takes clicks again.
+                AnswerDialogs(() => Click(form, "btnConfiguration"), settings => Click(settings, "btnCancel"));
+            });
+        }
+
+        [Fact]
+        public void SearchPathBrowseShowsLogsItAndClearsThePairs()
+        {
+            DeviceList.Write();
+            OnUiThread(() =>
+            {
+                frmMain form = Start("-RAWPROGRAM=rawprogram0.xml", "-PATCH=patch0.xml");
+                Assert.False(Find<Button>(form, "btnBrowseImageRawProgram").Enabled);
+                AnswerDialogs(() => Click(form, "btnBrowseSearchPath"), dialog => ChooseFolder(dialog, Images));
+
+                Assert.Equal(Images, Find<TextBox>(form, "txtSearchPath").Text);
+                Assert.Contains("Image Search Path:" + Images, Log(form));
+                Assert.True(Find<Button>(form, "btnBrowseImageRawProgram").Enabled);
+                Assert.Equal(0, Find<DataGridView>(form, "dgdXMLFileCol").Rows.Count);
+            });
+        }
+
+        [Fact]
+        public void ProgrammerCheckboxAndBrowse()
+        {
+            DeviceList.Write();
+            OnUiThread(() =>
+            {
+                frmMain form = Start("-SEARCHPATH=/");
+                CheckBox enable = Find<CheckBox>(form, "chkDownloadProgrammer");
+                enable.Checked = false;
+                Assert.False(Find<Button>(form, "btnBrowseProgrammer").Enabled);
+                enable.Checked = true;
+                AnswerDialogs(() => Click(form, "btnBrowseProgrammer"), ChooseFiles(Images + "/prog_firehose.mbn"));
+
+                Assert.Equal(Images + "\\prog_firehose.mbn", Find<TextBox>(form, "txtProgrammerPath").Text);
+                Assert.Contains("Programmer Path:" + Images + "\\prog_firehose.mbn", Log(form));
+                Assert.Equal(Images, Find<TextBox>(form, "txtSearchPath").Text);
+            });
+        }
+
+        [Fact]
+        public void LoadXmlTakesPairsFromOneFolderAndKeepsThemOnABadChoice()
+        {
+            DeviceList.Write();
+            OnUiThread(() =>
+            {
+                frmMain form = Start("-SEARCHPATH=" + Images);
+                DataGridView pairs = Find<DataGridView>(form, "dgdXMLFileCol");
+                AnswerDialogs(() => Click(form, "btnBrowseImageRawProgram"), ChooseFiles("\"rawprogram0.xml\" \"rawprogram1.xml\""), ChooseFiles("\"patch0.xml\" \"patch1.xml\""));
+                Assert.Equal(2, pairs.Rows.Count);
+                Assert.Equal("patch1.xml", pairs.Rows[1].Cells[1].Value);
+
+                AnswerDialogs(() => Click(form, "btnBrowseImageRawProgram"), ChooseFiles("rawprogram0.xml"), ChooseFiles("\"patch0.xml\" \"patch1.xml\""));
+                AnswerDialogs(() => Click(form, "btnBrowseImageRawProgram"), ChooseFiles("rawprogram0.xml"), ChooseFiles(Images + "/other/patch0.xml"));
+                string eleven = string.Join(" ", Enumerable.Range(0, 11).Select(i => "\"" + Images + "/rawprogram" + i + ".xml\""));
+                AnswerDialogs(() => Click(form, "btnBrowseImageRawProgram"), ChooseFiles(eleven));
+
+                Assert.Equal(2, pairs.Rows.Count);
+                List<string> log = Log(form);
+                Assert.Contains("Patch file number is not match with raw pargram file, abort selection", log);
+                Assert.Contains("Patch file serach directory is not the same as raw pargram file, abort selection", log);
+                Assert.Contains("Too many raw pargram file, the max value is 10, abort selection", log);
+            });
+        }
+
+        [Fact]
+        public void HelpTopicAndAboutSayWhatTheyFind()
+        {
+            DeviceList.Write();
+            OnUiThread(() =>
+            {
+                frmMain form = Start();
+                ToolStripMenuItem help = (ToolStripMenuItem)Find<MenuStrip>(form, "menuMain").Items["menuHelp"];
+                List<string> messages = new List<string>();
+                AnswerDialogs(() => help.DropDownItems["menuTopic"].PerformClick(), box => messages.Add(ReadMessageBox(box)));
+                AnswerDialogs(() => help.DropDownItems["menuAbout"].PerformClick(), box => messages.Add(ReadMessageBox(box)));
+
+                Assert.Equal(new[] { "Could not find help file ", "Talvavan Image Flash Loader\nVersion: 1.0.0.0" }, messages);
             });
         }
     }
