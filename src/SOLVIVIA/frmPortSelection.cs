@@ -46,8 +46,7 @@ namespace SOLVIVIA
             this.PortDetector.Stop();
             this.PortDetector.ExpectedListOfPorts = new Dictionary<int, int[]>() { { 0, new int[] { port } } };
             List<string> descriptions = new List<string>();
-            List<int> ports = new List<int>();
-            this.PortDetector.GetAllDiagnosticPort(ref descriptions, ref ports);
+            List<int> ports = this.ListPorts(descriptions);
             if (!ports.Contains(port))
             {
                 this.UpdatePortCallbackFunc(0, "", ports.Count);
@@ -55,13 +54,21 @@ namespace SOLVIVIA
             this.PortDetector.Start();
         }
         /// <summary>
+        /// The detected port numbers, their descriptions added to the given list at the same index
+        /// </summary>
+        private List<int> ListPorts(List<string> descriptions)
+        {
+            List<int> ports = new List<int>();
+            this.PortDetector.GetAllDiagnosticPort(ref descriptions, ref ports);
+            return ports;
+        }
+        /// <summary>
         /// The connected port is reported with its description, a lost one as port 0
         /// </summary>
         private void PortDetector_OnChange(int panel, bool connected, int portno)
         {
             List<string> descriptions = new List<string>();
-            List<int> ports = new List<int>();
-            this.PortDetector.GetAllDiagnosticPort(ref descriptions, ref ports);
+            List<int> ports = this.ListPorts(descriptions);
             int index = ports.IndexOf(portno);
             if (connected && index >= 0)
             {
@@ -80,8 +87,7 @@ namespace SOLVIVIA
             if (this.Visible)
             {
                 List<string> descriptions = new List<string>();
-                this.ListedPortNumber = new List<int>();
-                this.PortDetector.GetAllDiagnosticPort(ref descriptions, ref this.ListedPortNumber);
+                this.ListedPortNumber = this.ListPorts(descriptions);
                 this.lstPort.Items.Clear();
                 for (int i = 0; i < this.ListedPortNumber.Count; ++i)
                 {
