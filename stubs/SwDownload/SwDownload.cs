@@ -25,7 +25,6 @@ namespace QC.SwDownloadDLL
         public event SwDownloadEventHandler OnSwDownloadEvent;
 
         private uint portNumber = 0;
-        private string configuration = "";
 
         public void SetPortNumber(uint port)
         {
@@ -50,7 +49,7 @@ namespace QC.SwDownloadDLL
 
         public void FireHoseConfiguration(uint maxPayloadSizeToTargetInBytes, string deviceType, string platform, bool ackRawDataEveryNumPackets, uint packetNumber, bool ackRawData, bool skipWrite, bool alwaysValidate, bool verbose)
         {
-            configuration = "MaxPayloadSizeToTargetInBytes=" + maxPayloadSizeToTargetInBytes + " MemoryName=" + deviceType + " TargetName=" + platform
+            string configuration = "MaxPayloadSizeToTargetInBytes=" + maxPayloadSizeToTargetInBytes + " MemoryName=" + deviceType + " TargetName=" + platform
                 + " AckRawDataEveryNumPackets=" + (ackRawDataEveryNumPackets ? packetNumber : 0) + " ackRawData=" + ackRawData
                 + " SkipWrite=" + skipWrite + " AlwaysValidate=" + alwaysValidate + " Verbose=" + verbose;
             Log("FireHose configure on COM" + portNumber + ": " + configuration);

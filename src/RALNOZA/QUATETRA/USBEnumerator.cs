@@ -47,9 +47,9 @@ namespace RALNOZA.QUATETRA
                 device.PhysicalAddress = Convert.ToString(entity["PNPDeviceID"]);
                 device.Name = Convert.ToString(entity["Name"]);
                 int start = device.Name.LastIndexOf("(COM");
-                if (start < 0 || !device.Name.EndsWith(")") || !int.TryParse(device.Name.Substring(start + 4, device.Name.Length - start - 5), out device.PortNumber))
+                if (start >= 0 && device.Name.EndsWith(")"))
                 {
-                    device.PortNumber = 0;
+                    int.TryParse(device.Name.Substring(start + 4, device.Name.Length - start - 5), out device.PortNumber);
                 }
                 devices.Add(device);
             }
