@@ -39,7 +39,8 @@ namespace System.Management
                 return;
             }
             running = true;
-            pollThread = new Thread(Poll);
+            string content = PnPDeviceList.ReadContent();
+            pollThread = new Thread(() => Poll(content));
             pollThread.IsBackground = true;
             pollThread.Start();
         }
@@ -54,9 +55,8 @@ namespace System.Management
             pollThread = null;
         }
 
-        private void Poll()
+        private void Poll(string content)
         {
-            string content = PnPDeviceList.ReadContent();
             while (running)
             {
                 Thread.Sleep(PollMilliseconds);
