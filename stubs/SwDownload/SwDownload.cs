@@ -42,8 +42,9 @@ namespace QC.SwDownloadDLL
         public void QPHONEMSSaharaDownloadArmPrg(ref ulong time, string programmerPath)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            byte[] programmer = File.ReadAllBytes(LocalPath(programmerPath));
-            Log("Sahara: sent " + Path.GetFileName(LocalPath(programmerPath)) + " (" + programmer.Length + " bytes) to COM" + portNumber);
+            string path = LocalPath(programmerPath);
+            byte[] programmer = File.ReadAllBytes(path);
+            Log("Sahara: sent " + Path.GetFileName(path) + " (" + programmer.Length + " bytes) to COM" + portNumber);
             time = (ulong)watch.ElapsedMilliseconds;
         }
 
