@@ -531,6 +531,7 @@ namespace SOLVIVIA
             this.menuHelp});
             this.menuMain.Location = new System.Drawing.Point(0, 0);
             this.menuMain.Name = "menuMain";
+            this.menuMain.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
             this.menuMain.Size = new System.Drawing.Size(761, 24);
             this.menuMain.TabIndex = 49;
             this.menuMain.Text = "menuStrip";

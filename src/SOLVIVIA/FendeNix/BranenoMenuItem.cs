@@ -43,9 +43,9 @@ namespace SOLVIVIA.FendeNix
             // Width-1 and Height-1 keep the 1px border pen inside the item bounds.
             var rect = new Rectangle(0, 0, Width - 1, Height - 1);  // draw the border
 
-            // Clear runs after base.OnPaint, so default item rendering is wiped and fully replaced
+            // The fill runs after base.OnPaint, so default item rendering is wiped and fully replaced
             // by this drawing.
-            g.Clear(BackColor);
+            g.FillRectangle(new SolidBrush(BackColor), 0, 0, Width, Height);
             if (isMouseOver)
                 g.DrawPath(new Pen(BranenoColor.White), BranenoDrawing.GetBorderPath(rect, BranenoDrawing.BorderPath.BORDER_ALL));
             else

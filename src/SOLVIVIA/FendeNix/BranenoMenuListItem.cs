@@ -39,7 +39,7 @@ namespace SOLVIVIA.FendeNix
         }
 
         /// <summary>
-        /// Base painting is overwritten by Clear. On hover, the colours flip to white text on blue;
+        /// Base painting is overwritten by filling the item's area. On hover, the colours flip to white text on blue;
         /// otherwise the item's own colours are used.
         /// </summary>
         protected override void OnPaint(PaintEventArgs pevent)
@@ -52,12 +52,12 @@ namespace SOLVIVIA.FendeNix
             Color cfont = ForeColor;
             if (isMouseOver)
             {
-                g.Clear(BranenoColor.PriBlue);
+                g.FillRectangle(new SolidBrush(BranenoColor.PriBlue), 0, 0, Width, Height);
                 cfont = BranenoColor.White;
             }
             else
             {
-                g.Clear(BackColor);
+                g.FillRectangle(new SolidBrush(BackColor), 0, 0, Width, Height);
             }
  
             var sf = new StringFormat();
