@@ -121,9 +121,14 @@ namespace FireHoseGUI.Tests
             DeviceList.Write();
             detector.DetectAndNotify();
             detector.Stop();
+            // Started again after Stop, the detector logs on in the same file.
+            DeviceList.Write(DeviceList.Port(4, @"USB\LOG\1"));
+            detector.Start();
+            detector.Dispose();
 
             string log = Directory.GetFiles(".", "*Panel*.txt", SearchOption.AllDirectories).Single();
-            Assert.Equal(new[] { "Unit Connected", "Unit Disconnected" }, File.ReadAllLines(log));
+            Assert.EndsWith("Panel4.txt", log);
+            Assert.Equal(new[] { "Unit Connected", "Unit Disconnected", "Unit Connected" }, File.ReadAllLines(log));
             File.Delete(log);
         }
 
@@ -200,6 +205,10 @@ namespace FireHoseGUI.Tests
                     AddSerialPort(names[0]);
                     DeviceList.Write(DeviceList.Port(96, @"USB\NEW"));
                     Assert.True(changes.WaitFor("0:True:96"), string.Join(" ", changes.Seen));
+                    // A later device change with no new port reports nothing more.
+                    DeviceList.Write(DeviceList.Port(96, @"USB\NEW"), DeviceList.Port(1, @"ACPI\PNP0501\1"));
+                    Thread.Sleep(1500);
+                    Assert.Equal(new[] { "0:True:96" }, changes.Seen);
                 }
                 finally
                 {

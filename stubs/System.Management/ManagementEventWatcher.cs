@@ -55,6 +55,11 @@ namespace System.Management
             pollThread = null;
         }
 
+        public void Dispose()
+        {
+            Stop();
+        }
+
         private void Poll(string content)
         {
             while (running)

@@ -55,12 +55,8 @@ namespace RALNOZA.QUATETRA
                     OnDeviceConnectionChange(true, portDiff);
                 }
             }
-            else
-            {
-                // The baseline is refreshed only when nothing was added. After a report, the
-                // earlier state stays the reference for the next event.
-                detectPortDiff.UpdateCurrentState();
-            }
+            // The baseline is refreshed after every event, so an added port is reported once.
+            detectPortDiff.UpdateCurrentState();
         }
     }
 }

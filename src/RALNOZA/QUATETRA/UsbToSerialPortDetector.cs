@@ -20,8 +20,9 @@ namespace RALNOZA.QUATETRA
         /// </summary>
         public event ActivePositionsChangedGlobal OnChange;
         /// <summary>
-        /// Must be true before ExpectedListOfPorts is set. The writer is created only in that
-        /// setter, and SaveToLog writes through it whenever this flag is true.
+        /// Must be true before ExpectedListOfPorts is set. The writer is created in that setter
+        /// and opened again by Start after Stop; SaveToLog writes through it while this flag is
+        /// true and the log is open.
         /// </summary>
         public bool CompileLog = false;
         private DetectionEventMode eventMode = DetectionEventMode.DETECT_MODE_TIMER;
@@ -34,6 +35,8 @@ namespace RALNOZA.QUATETRA
         WqlEventQuery query = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent");
         private FileStream Log = null;
         private StreamWriter writer = null;
+        private object logLock = new object();
+        private object timerLock = new object();
         private USBEnumerator usbEnumerator = new USBEnumerator();
 
         public List<string> PortKeyWord
@@ -64,16 +67,24 @@ namespace RALNOZA.QUATETRA
             {
                 expectedPorts = value;
                 // With logging on, the new dictionary must contain key 0. The log file under
-                // C:\Log is created fresh, overwriting any earlier file of that name.
+                // C:\Log is named after its first port and created fresh, overwriting any earlier
+                // file of that name; an earlier log of this detector is closed first.
                 if (CompileLog == true)
                 {
                     if (!Directory.Exists(@"C:\Log\"))
                     {
                         Directory.CreateDirectory(@"C:\Log\");
                     }
-                    string FileName = @"C:\Log\Panel" + expectedPorts[0].ToString() + ".txt";
-                    Log = new FileStream(FileName, FileMode.Create);
-                    writer = new StreamWriter(Log); 
+                    string FileName = @"C:\Log\Panel" + expectedPorts[0][0].ToString() + ".txt";
+                    lock (logLock)
+                    {
+                        if (Log != null)
+                        {
+                            writer.Close();
+                        }
+                        Log = new FileStream(FileName, FileMode.Create);
+                        writer = new StreamWriter(Log);
+                    }
                 }
             }
         }
@@ -116,10 +127,13 @@ namespace RALNOZA.QUATETRA
         {
             try
             {
-                if (Log != null)
+                lock (logLock)
                 {
-                    writer.Close();
-                    Log.Close();
+                    if (Log != null)
+                    {
+                        writer.Close();
+                        Log.Close();
+                    }
                 }
                 // This stops only the source of the current mode, so the mode must not change
                 // between Start and Stop. Errors are swallowed, so Dispose does not throw from
@@ -152,6 +166,15 @@ namespace RALNOZA.QUATETRA
         /// </summary>
         public void Start()
         {
+            // A log closed by Stop is opened again, its earlier lines kept.
+            lock (logLock)
+            {
+                if (Log != null && !Log.CanWrite)
+                {
+                    Log = new FileStream(Log.Name, FileMode.Append);
+                    writer = new StreamWriter(Log);
+                }
+            }
             // Reports the present state once, before the first tick or WMI event.
             DetectAndNotify();
             // pulling
@@ -161,7 +184,8 @@ namespace RALNOZA.QUATETRA
                 if (timer == null)
                 {
                     // Created only once; later Start calls reuse it. Elapsed fires every 2000 ms
-                    // on a thread-pool thread, and a slow pass can overlap the next one.
+                    // on a thread-pool thread; a tick that comes while a slow pass still runs is
+                    // let go.
                     timer = new System.Timers.Timer();
                     timer.Interval = 2000;
                     timer.Elapsed += new ElapsedEventHandler(timer_EventArrived);
@@ -192,7 +216,17 @@ namespace RALNOZA.QUATETRA
 
         private void timer_EventArrived(object source, ElapsedEventArgs e)
         {
-            DetectAndNotify();
+            if (Monitor.TryEnter(timerLock))
+            {
+                try
+                {
+                    DetectAndNotify();
+                }
+                finally
+                {
+                    Monitor.Exit(timerLock);
+                }
+            }
         }
 
         private void watcher_EventArrived(object sender, EventArrivedEventArgs e)
@@ -351,9 +385,13 @@ namespace RALNOZA.QUATETRA
         /// <param name="log">log string</param>
         private void SaveToLog(string log)
         {
-            if (CompileLog == true)
+            // A pass still running after Stop closed the log writes nothing.
+            lock (logLock)
             {
-                writer.WriteLine(log);
+                if (CompileLog == true && Log.CanWrite)
+                {
+                    writer.WriteLine(log);
+                }
             }
         }
 
@@ -382,6 +420,14 @@ namespace RALNOZA.QUATETRA
         public void Dispose()
         {
             Stop();
+            if (timer != null)
+            {
+                timer.Dispose();
+            }
+            if (watcher != null)
+            {
+                watcher.Dispose();
+            }
         }
     }
 
