@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +10,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using SOLVIVIA;
+using SOLVIVIA.FendeNix;
 using Xunit;
 
 namespace FireHoseGUI.Tests
@@ -33,6 +36,7 @@ namespace FireHoseGUI.Tests
             for (int i = 2; i <= 10; ++i) File.WriteAllText(Path.Combine(folder, "rawprogram" + i + ".xml"), "<data/>");
             Directory.CreateDirectory(Path.Combine(folder, "other"));
             File.WriteAllText(Path.Combine(folder, "other", "patch0.xml"), "<patches/>");
+            File.WriteAllText(Path.Combine(folder, "other", "rawprogram0.xml"), "<data/>");
             return folder;
         }
 
@@ -430,7 +434,27 @@ namespace FireHoseGUI.Tests
                 Assert.Contains("Patch file number is not match with raw pargram file, abort selection", log);
                 Assert.Contains("Patch file serach directory is not the same as raw pargram file, abort selection", log);
                 Assert.Contains("Too many raw pargram file, the max value is 10, abort selection", log);
+
+                // Rawprogram files from another folder move the search path only with their patch files.
+                AnswerDialogs(() => Click(form, "btnBrowseImageRawProgram"), ChooseFiles(Images + "/other/rawprogram0.xml"), dialog => dialog.Close());
+                Assert.Equal(Images, Find<TextBox>(form, "txtSearchPath").Text);
+                Assert.Equal(2, pairs.Rows.Count);
+                AnswerDialogs(() => Click(form, "btnBrowseImageRawProgram"), ChooseFiles(Images + "/other/rawprogram0.xml"), ChooseFiles(Images + "/other/patch0.xml"));
+                Assert.Equal(Images + "/other", Find<TextBox>(form, "txtSearchPath").Text);
+                Assert.Equal(1, pairs.Rows.Count);
             });
+        }
+
+        [Fact]
+        public void BorderPathDrawsEachOfTwoOppositeSides()
+        {
+            Rectangle rect = new Rectangle(0, 0, 10, 20);
+            GraphicsPath sides = BranenoDrawing.GetBorderPath(rect, BranenoDrawing.BorderPath.BORDER_LEFT_RIGHT);
+            Assert.Equal(new[] { new PointF(0, 0), new PointF(0, 20), new PointF(10, 0), new PointF(10, 20) }, sides.PathPoints);
+            Assert.Equal(new byte[] { 0, 1, 0, 1 }, sides.PathTypes);
+            GraphicsPath topAndBottom = BranenoDrawing.GetBorderPath(rect, BranenoDrawing.BorderPath.BORDER_TOP_BOTTOM);
+            Assert.Equal(new[] { new PointF(0, 0), new PointF(10, 0), new PointF(0, 20), new PointF(10, 20) }, topAndBottom.PathPoints);
+            Assert.Equal(new byte[] { 0, 1, 0, 1 }, topAndBottom.PathTypes);
         }
 
         [Fact]

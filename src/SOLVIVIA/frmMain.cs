@@ -1512,11 +1512,12 @@ namespace SOLVIVIA
             // After each dialog, this holds the folder of the selected files. It is compared with
             // the search path to require that both lists come from one folder.
             string fileName = "";
+            string pairSearchPath = this.ImageSearchPath;
             List<string> RawProgramList = this.LoadXmlFileName("Select RawProgram File", "RawProgram File|rawprogram*.xml", ref fileName);
             if (RawProgramList != null && RawProgramList.Count > 0)
             {
                 // A rawprogram selection from another folder moves the search path to that folder
-                // before the patch files are chosen.
+                // before the patch files are chosen, and back again when the selection is rejected.
                 if (this.ImageSearchPath != fileName)
                 {
                     this.ImageSearchPath = fileName;
@@ -1541,6 +1542,7 @@ namespace SOLVIVIA
                         {
                             // The old lists are replaced only after every check has passed. A
                             // rejected selection keeps the previous pairs.
+                            pairSearchPath = fileName;
                             this.ImageRawProgram.Clear();
                             foreach (string RawProgram in RawProgramList)
                             {
@@ -1558,6 +1560,11 @@ namespace SOLVIVIA
                         this.UpdateLog("Patch file number is not match with raw pargram file, abort selection");
                     }
                 }
+            }
+            if (this.ImageSearchPath != pairSearchPath)
+            {
+                this.ImageSearchPath = pairSearchPath;
+                this.txtSearchPath.Text = this.ImageSearchPath;
             }
             this.UpdateImageFileList();
         }

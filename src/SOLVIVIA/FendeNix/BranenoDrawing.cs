@@ -31,7 +31,7 @@ namespace SOLVIVIA.FendeNix
         }
         /// <summary>
         /// Each edge exists in both directions so GetBorderPath can start every segment where the
-        /// previous one ended, keeping the chosen edges one connected figure.
+        /// previous one ended, keeping the chosen edges one connected figure where they meet.
         /// </summary>
         private enum BorderDirection
         {
@@ -200,6 +200,7 @@ namespace SOLVIVIA.FendeNix
             if (len > 0)
             {
                 points.Add(new Point(r.Left, r.Bottom - 1 - len));
+                points.Add(new Point(r.Left, r.Bottom - 1));
             }
             thickline.AddPolygon(points.ToArray());
             return thickline;
@@ -231,6 +232,8 @@ namespace SOLVIVIA.FendeNix
                     lines.Add(BorderDirection.RIGHT_TOP_TO_BOTTOM_BORDER);
                     break;
                 case BorderPath.BORDER_LEFT_RIGHT:
+                    lines.Add(BorderDirection.LEFT_TOP_TO_BOTTOM_BORDER);
+                    lines.Add(BorderDirection.RIGHT_TOP_TO_BOTTOM_BORDER);
                     break;
                 case BorderPath.BORDER_RIGHT_TOP:
                     lines.Add(BorderDirection.TOP_LEFT_TO_RIGHT_BORDER);
@@ -249,6 +252,8 @@ namespace SOLVIVIA.FendeNix
                     lines.Add(BorderDirection.BOTTOM_LEFT_TO_RIGHT_BORDER);
                     break;
                 case BorderPath.BORDER_TOP_BOTTOM:
+                    lines.Add(BorderDirection.TOP_LEFT_TO_RIGHT_BORDER);
+                    lines.Add(BorderDirection.BOTTOM_LEFT_TO_RIGHT_BORDER);
                     break;
                 case BorderPath.BORDER_TOP_LEFT_BOTTOM:
                     lines.Add(BorderDirection.TOP_RIGHT_TO_LEFT_BORDER);
@@ -280,6 +285,11 @@ namespace SOLVIVIA.FendeNix
             }
             foreach (BorderDirection line in lines)
             {
+                // Two opposite sides do not meet, so each is a figure of its own.
+                if (borderpath == BorderPath.BORDER_LEFT_RIGHT || borderpath == BorderPath.BORDER_TOP_BOTTOM)
+                {
+                    borderPath.StartFigure();
+                }
                 switch (line)
                 {
                     case BorderDirection.LEFT_TOP_TO_BOTTOM_BORDER:

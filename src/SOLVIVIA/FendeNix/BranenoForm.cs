@@ -38,15 +38,15 @@ namespace SOLVIVIA.FendeNix
             // The pen is centred on the path, so insetting by the half width keeps the full stroke
             // inside the client area; with half width 1 and Width 200, the rectangle spans x 1 to
             // 199.
-            g.DrawPath(
-                new Pen(BranenoColor.PriGray, BranenoFormBorderHalfWidth * 2), 
-                BranenoDrawing.GetBorderPath(
+            using (Pen pen = new Pen(BranenoColor.PriGray, BranenoFormBorderHalfWidth * 2))
+            using (GraphicsPath path = BranenoDrawing.GetBorderPath(
                     new Rectangle(
                         BranenoFormBorderHalfWidth, 
                         BranenoFormBorderHalfWidth,
                         Width - BranenoFormBorderHalfWidth - 1,
                         Height - BranenoFormBorderHalfWidth - 1),
-                    BranenoDrawing.BorderPath.BORDER_ALL));
+                    BranenoDrawing.BorderPath.BORDER_ALL))
+                g.DrawPath(pen, path);
         }
     }
 }
