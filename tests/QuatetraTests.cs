@@ -71,6 +71,8 @@ namespace FireHoseGUI.Tests
                 DeviceList.Write(DeviceList.Port(7, @"USB\VID_05C6&PID_9008\B2"));
                 Assert.True(changes.WaitFor("0:True:7"));
                 detector.Stop();
+                // Stop does not wait for a pass that is already running; it ends before the port goes.
+                Thread.Sleep(1000);
                 DeviceList.Write();
                 Thread.Sleep(2500);
                 Assert.DoesNotContain("0:False:0", changes.Seen);
