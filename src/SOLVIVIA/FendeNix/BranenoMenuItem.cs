@@ -45,7 +45,7 @@ namespace SOLVIVIA.FendeNix
 
             // The fill runs after base.OnPaint, so default item rendering is wiped and fully replaced
             // by this drawing.
-            g.FillRectangle(new SolidBrush(BackColor), 0, 0, Width, Height);
+            using (SolidBrush fill = new SolidBrush(BackColor)) g.FillRectangle(fill, 0, 0, Width, Height);
             if (isMouseOver)
                 g.DrawPath(new Pen(BranenoColor.White), BranenoDrawing.GetBorderPath(rect, BranenoDrawing.BorderPath.BORDER_ALL));
             else

@@ -52,12 +52,12 @@ namespace SOLVIVIA.FendeNix
             Color cfont = ForeColor;
             if (isMouseOver)
             {
-                g.FillRectangle(new SolidBrush(BranenoColor.PriBlue), 0, 0, Width, Height);
+                using (SolidBrush fill = new SolidBrush(BranenoColor.PriBlue)) g.FillRectangle(fill, 0, 0, Width, Height);
                 cfont = BranenoColor.White;
             }
             else
             {
-                g.FillRectangle(new SolidBrush(BackColor), 0, 0, Width, Height);
+                using (SolidBrush fill = new SolidBrush(BackColor)) g.FillRectangle(fill, 0, 0, Width, Height);
             }
  
             var sf = new StringFormat();

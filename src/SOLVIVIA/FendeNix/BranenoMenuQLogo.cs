@@ -23,7 +23,7 @@ namespace SOLVIVIA.FendeNix
         protected override void OnPaint(PaintEventArgs pevent)
         {
             Graphics g = pevent.Graphics;
-            g.FillRectangle(new SolidBrush(BackColor), 0, 0, Width, Height);
+            using (SolidBrush fill = new SolidBrush(BackColor)) g.FillRectangle(fill, 0, 0, Width, Height);
         }
 
 
