@@ -34,12 +34,8 @@ namespace RALNOZA.QUATETRA
         {
             // Always replaces the caller's list, so passing null is allowed.
             diff = new List<string>();
-            diff.Clear();
             string[] ports = SerialPort.GetPortNames();
-            List<string> tmpPorts = new List<string>();
             foreach (string port in ports)
-                tmpPorts.Add(port);
-            foreach (string port in tmpPorts)
             {
                 if (!(originalState.Contains(port)))
                     diff.Add(port);
@@ -51,15 +47,12 @@ namespace RALNOZA.QUATETRA
             try
             {
                 List<string> diffList = null;
-                string lastFourChars = "";
                 GetDiffFromPreviousState(ref diffList);
                 foreach (string port in diffList)
                 {
-                    lastFourChars = port;
                     // Drops the first three characters, e.g. "COM12" becomes "12"; a shorter name
                     // throws and is swallowed below.
-                    lastFourChars = lastFourChars.Remove(0, 3);
-                    diffPorts += lastFourChars;
+                    diffPorts += port.Remove(0, 3);
                     diffPorts += ",";
                 }
                 if (diffPorts.Length > 0)

@@ -13,7 +13,7 @@ namespace RALNOZA.QUATETRA
         /// <summary>
         /// Ports (COM & LPT) device class
         /// </summary>
-        private const string PortsClassGuid = "{4D36E978-E325-11CE-BFC1-08002BE10318}";
+        internal const string PortsClassGuid = "{4D36E978-E325-11CE-BFC1-08002BE10318}";
         private List<string> portKeyWord = new List<string>();
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace RALNOZA.QUATETRA
             detectPortDiff.UpdateCurrentState();
             if (this.watcher == null)
             {
-                watcher = new ManagementEventWatcher(query); ;
+                watcher = new ManagementEventWatcher(query);
 
                 watcher.EventArrived +=
                     new EventArrivedEventHandler(watcher_EventArrived);

@@ -202,7 +202,7 @@ namespace RALNOZA.QUATETRA
                 if (this.watcher == null)
                 {
                     // create a watcher object; it is stopped again in Stop().
-                    watcher = new ManagementEventWatcher(query); ;
+                    watcher = new ManagementEventWatcher(query);
                     // assign a event to watcher object.
                     watcher.EventArrived +=
                     new EventArrivedEventHandler(watcher_EventArrived);
@@ -269,15 +269,15 @@ namespace RALNOZA.QUATETRA
             // get current usb port list
             usbEnumerator.GetPortNumberList(ref allComports);
             // panel indexes
-            Dictionary<int, int[]>.KeyCollection phyCom = expectedPorts.Keys;
+            Dictionary<int, int[]>.KeyCollection panels = expectedPorts.Keys;
             // find out match
-            foreach (int phy in phyCom)
+            foreach (int panelIndex in panels)
             {
                 // Every listed port of a slot is checked, so a slot with several ports present
                 // raises OnChange once per present port.
-                foreach (int comport in expectedPorts[phy])
+                foreach (int comport in expectedPorts[panelIndex])
                 {
-                    if (allComports.Exists(delegate(int predicate) { return predicate.Equals(comport); }))
+                    if (allComports.Exists(delegate(int port) { return port.Equals(comport); }))
                     {
                         SaveToLog("Unit Connected");
                         List<string> portPhysicalAddressCollection;
@@ -293,19 +293,19 @@ namespace RALNOZA.QUATETRA
                         if (portPhysicalAddressCollection != null && portPhysicalAddressCollection.Count == 1)
                         {
                             physicalAddress = portPhysicalAddressCollection[0];
-                            if (expectedPhysicalAddress.ContainsKey(phy))
+                            if (expectedPhysicalAddress.ContainsKey(panelIndex))
                             {
-                                if (expectedPhysicalAddress[phy] != portPhysicalAddressCollection[0])
+                                if (expectedPhysicalAddress[panelIndex] != portPhysicalAddressCollection[0])
                                 {
-                                    expectedPhysicalAddress.Remove(phy);
-                                    expectedPhysicalAddress.Add(phy, physicalAddress);
+                                    expectedPhysicalAddress.Remove(panelIndex);
+                                    expectedPhysicalAddress.Add(panelIndex, physicalAddress);
                                 }
                             }
                             else
                             {
-                                expectedPhysicalAddress.Add(phy, physicalAddress);
+                                expectedPhysicalAddress.Add(panelIndex, physicalAddress);
                             }
-                            OnChange(phy, true, comport);
+                            OnChange(panelIndex, true, comport);
                         }
                     }
                 }
@@ -325,13 +325,13 @@ namespace RALNOZA.QUATETRA
             List<string> allPhysicalAddress = new List<string>();
             List<string> searchGuid = new List<string>();
             List<int> allComports = new List<int>();
-            searchGuid.Add("{4D36E978-E325-11CE-BFC1-08002BE10318}");// Ports (COM & LPT) device class
+            searchGuid.Add(USBEnumerator.PortsClassGuid);
             usbEnumerator.GetUSBDevicePhysicalAddressByGuid(searchGuid, ref allPhysicalAddress, ref allComports);
             // get panel index
-            Dictionary<int, string>.KeyCollection phyAdd = expectedPhysicalAddress.Keys;
+            Dictionary<int, string>.KeyCollection panels = expectedPhysicalAddress.Keys;
             // check and notiy
             int index;
-            foreach (int panelIndex in phyAdd)
+            foreach (int panelIndex in panels)
             {
                 // allComports is read at the same index, so the two lists are treated as parallel.
                 // IndexOf takes the first matching address.
@@ -359,18 +359,18 @@ namespace RALNOZA.QUATETRA
             List<string> allPhysicalAddress = new List<string>();
             List<string> searchGuid = new List<string>();
             List<int> allComports = new List<int>();
-            searchGuid.Add("{4D36E978-E325-11CE-BFC1-08002BE10318}");// Ports (COM & LPT) device class
+            searchGuid.Add(USBEnumerator.PortsClassGuid);
             searchGuid.Add("{3f966bd9-fa04-4ec5-991c-d326973b5128}");
             List<int> ports = null;
             // Searches one more device class than the connect check. An address found in either
             // class counts as still connected.
             usbEnumerator.GetUSBDevicePhysicalAddressByGuid(searchGuid, ref allPhysicalAddress, ref ports);
             // get panel index
-            Dictionary<int, string>.KeyCollection phyAdd = expectedPhysicalAddress.Keys;
+            Dictionary<int, string>.KeyCollection panels = expectedPhysicalAddress.Keys;
             // check and notiy
-            foreach (int panelIndex in phyAdd)
+            foreach (int panelIndex in panels)
             {
-                if(false == allPhysicalAddress.Exists(delegate(string r){return r.Equals(expectedPhysicalAddress[panelIndex]);}))
+                if(false == allPhysicalAddress.Exists(delegate(string address){return address.Equals(expectedPhysicalAddress[panelIndex]);}))
                 {
                     SaveToLog("Unit Disconnected");
                     // Reported with port 0 on every pass while the address is absent.
