@@ -284,11 +284,11 @@ namespace SOLVIVIA
 
             Assembly mScriptAssembly = Assembly.GetExecutingAssembly();
             object[] mTitleAttribute = mScriptAssembly.GetCustomAttributes(typeof(AssemblyTitleAttribute), false);
-            object[] mALCVersionAttribute = mScriptAssembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false);
+            object[] mVersionAttribute = mScriptAssembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false);
             // This assumes the assembly declares both a title attribute and a file version
             // attribute. If either is missing, indexing [0] throws while the form is being built.
-            this.Title = ((AssemblyTitleAttribute)mTitleAttribute[0]).Title.ToString();
-            this.Version = ((AssemblyFileVersionAttribute)mALCVersionAttribute[0]).Version.ToString();
+            this.Title = ((AssemblyTitleAttribute)mTitleAttribute[0]).Title;
+            this.Version = ((AssemblyFileVersionAttribute)mVersionAttribute[0]).Version;
             this.statlblAppName.Text = this.Title;
             this.statlblVersion.Text = this.Version;
 
@@ -308,7 +308,7 @@ namespace SOLVIVIA
             this.GetConfiguration();    // It's to keep the PacketNumber, UseAckRawDataEveryNumPackets options
 
             // Initialization image information
-            this.UpdateProgramerFilePath();
+            this.UpdateProgrammerFilePath();
             this.UpdateSearchPath();
             this.InitImageFileListControl();
             this.UpdateImageFileList();
@@ -652,7 +652,7 @@ namespace SOLVIVIA
             this.btnConfiguration.TabIndex = 53;
             this.btnConfiguration.Text = "Advance Settings";
             this.btnConfiguration.UseVisualStyleBackColor = false;
-            this.btnConfiguration.Click += new System.EventHandler(this.btnConfigureation_Click);
+            this.btnConfiguration.Click += new System.EventHandler(this.btnConfiguration_Click);
             // 
             // btnExit
             // 
@@ -907,8 +907,7 @@ namespace SOLVIVIA
         /// <returns>list of string</returns>
         private List<string> SplitStringToList(string input, char splitter = ';')
         {
-            string str = input;
-            return str.Split(splitter).ToList();
+            return input.Split(splitter).ToList();
         }
         /// <summary>
         /// Create Argument Dictionary , please refer to the help description in the definition of Dictionary.
@@ -946,7 +945,7 @@ namespace SOLVIVIA
             {
                 // The value is cast to APPMODE without a range check, so a number above 2 gives a
                 // mode that matches none of the named values.
-                this.AppMode = (APPMODE)(uint)Convert.ToUInt32(this.MainArgumentDictionary["Mode"].argList[0].argObj);
+                this.AppMode = (APPMODE)Convert.ToUInt32(this.MainArgumentDictionary["Mode"].argList[0].argObj);
             }
             if (this.MainArgumentDictionary["COM"].argList[0].argObj != null)
             {
@@ -1320,12 +1319,12 @@ namespace SOLVIVIA
         private DataTable InitImageFileListControl()
         {
             // Each call creates a new table and binds it, so any rows shown earlier are dropped.
-            DataTable Col = new DataTable();
-            Col.Columns.Add(RAWPROGRAMCOLUMNHEADER, typeof(string));
-            Col.Columns.Add(PATCHCOLUMNHEADER, typeof(string));
-            Col.Columns[RAWPROGRAMCOLUMNHEADER].ReadOnly = true;
-            Col.Columns[PATCHCOLUMNHEADER].ReadOnly = true;
-            this.dgdXMLFileCol.DataSource = Col;
+            DataTable table = new DataTable();
+            table.Columns.Add(RAWPROGRAMCOLUMNHEADER, typeof(string));
+            table.Columns.Add(PATCHCOLUMNHEADER, typeof(string));
+            table.Columns[RAWPROGRAMCOLUMNHEADER].ReadOnly = true;
+            table.Columns[PATCHCOLUMNHEADER].ReadOnly = true;
+            this.dgdXMLFileCol.DataSource = table;
             this.dgdXMLFileCol.Columns[RAWPROGRAMCOLUMNHEADER].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             this.dgdXMLFileCol.Columns[RAWPROGRAMCOLUMNHEADER].FillWeight = 50;
             this.dgdXMLFileCol.Columns[RAWPROGRAMCOLUMNHEADER].SortMode = DataGridViewColumnSortMode.NotSortable;
@@ -1333,7 +1332,7 @@ namespace SOLVIVIA
             this.dgdXMLFileCol.Columns[PATCHCOLUMNHEADER].FillWeight = 50;
             this.dgdXMLFileCol.Columns[PATCHCOLUMNHEADER].SortMode = DataGridViewColumnSortMode.NotSortable;
 
-            return Col;
+            return table;
         }
         /// <summary>
         /// Update the Image file list control
@@ -1345,13 +1344,13 @@ namespace SOLVIVIA
             if (this.ImageRawProgram.Count == this.ImagePatch.Count)
             {
                 // Init image file list control
-                DataTable Col = InitImageFileListControl();
+                DataTable table = InitImageFileListControl();
                 for (int i = 0; i < this.ImageRawProgram.Count; ++i)
                 {
-                    DataRow row = Col.NewRow();
+                    DataRow row = table.NewRow();
                     row[this.RAWPROGRAMCOLUMNHEADER] = this.ImageRawProgram[i];
                     row[this.PATCHCOLUMNHEADER] = this.ImagePatch[i];
-                    Col.Rows.Add(row);
+                    table.Rows.Add(row);
                 }
             }
             this.UpdateEnableDownload();
@@ -1429,7 +1428,7 @@ namespace SOLVIVIA
         /// <summary>
         /// Updating the related status control with specfied programmer file path
         /// </summary>
-        private void UpdateProgramerFilePath()
+        private void UpdateProgrammerFilePath()
         {
             if (this.ProgrammerPath != null)
             {
@@ -1511,16 +1510,16 @@ namespace SOLVIVIA
         {
             // After each dialog, this holds the folder of the selected files. It is compared with
             // the search path to require that both lists come from one folder.
-            string fileName = "";
+            string dirName = "";
             string pairSearchPath = this.ImageSearchPath;
-            List<string> RawProgramList = this.LoadXmlFileName("Select RawProgram File", "RawProgram File|rawprogram*.xml", ref fileName);
+            List<string> RawProgramList = this.LoadXmlFileName("Select RawProgram File", "RawProgram File|rawprogram*.xml", ref dirName);
             if (RawProgramList != null && RawProgramList.Count > 0)
             {
                 // A rawprogram selection from another folder moves the search path to that folder
                 // before the patch files are chosen, and back again when the selection is rejected.
-                if (this.ImageSearchPath != fileName)
+                if (this.ImageSearchPath != dirName)
                 {
-                    this.ImageSearchPath = fileName;
+                    this.ImageSearchPath = dirName;
                     this.txtSearchPath.Text = this.ImageSearchPath;
                 }
                 if (RawProgramList.Count > MAX_FILE_PAIR_NUM)
@@ -1529,12 +1528,12 @@ namespace SOLVIVIA
                 }
                 else
                 {
-                    List<string> PatchList = this.LoadXmlFileName("Select Patch File", "Patch File|patch*.xml", ref fileName);
+                    List<string> PatchList = this.LoadXmlFileName("Select Patch File", "Patch File|patch*.xml", ref dirName);
                     // The patch selection must have the same count as the rawprogram selection.
                     // Pairs are matched by position in the order the dialog returns them.
                     if (PatchList != null && PatchList.Count == RawProgramList.Count)
                     {
-                        if (this.ImageSearchPath != fileName)
+                        if (this.ImageSearchPath != dirName)
                         {
                             this.UpdateLog("Patch file serach directory is not the same as raw pargram file, abort selection");
                         }
@@ -1542,7 +1541,7 @@ namespace SOLVIVIA
                         {
                             // The old lists are replaced only after every check has passed. A
                             // rejected selection keeps the previous pairs.
-                            pairSearchPath = fileName;
+                            pairSearchPath = dirName;
                             this.ImageRawProgram.Clear();
                             foreach (string RawProgram in RawProgramList)
                             {
@@ -1614,7 +1613,6 @@ namespace SOLVIVIA
             }
             catch
             {
-                ;
             }
         }
         /// <summary>
@@ -1675,7 +1673,7 @@ namespace SOLVIVIA
         /// <summary>
         /// Main entry of sahara download all procedures
         /// </summary>
-        private void SaharaDownbload()
+        private void SaharaDownload()
         {
             this.ResetProgression();
             // This follows the same order as FireHoseDownload: reset progress, flag busy, then
@@ -1821,7 +1819,7 @@ namespace SOLVIVIA
             if (fileName != "")
             {
                 this.ProgrammerPath = this.ImageSearchPath + "\\" + fileName;
-                this.UpdateProgramerFilePath();
+                this.UpdateProgrammerFilePath();
                 string line = "Programmer Path:" + ProgrammerPath;
                 UpdateLog(line);
                 this.UpdateSearchPath();    // Update image search path too
@@ -1854,7 +1852,7 @@ namespace SOLVIVIA
             // This reuses the download thread field for the loader-only flow. While it runs,
             // DisableAll keeps the download button disabled, so both flows cannot be started from
             // the UI at the same time.
-            this.FireHoseDownloadThread = new Thread(SaharaDownbload);
+            this.FireHoseDownloadThread = new Thread(SaharaDownload);
             this.FireHoseDownloadThread.Start();
         }
         /// <summary>
@@ -1889,7 +1887,7 @@ namespace SOLVIVIA
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnConfigureation_Click(object sender, EventArgs e)
+        private void btnConfiguration_Click(object sender, EventArgs e)
         {
             this.UpdateConfigurationForm();
             // Settings are read back only on OK. Cancel keeps the values that were last pushed
@@ -1940,15 +1938,15 @@ namespace SOLVIVIA
         [DllImport("user32", EntryPoint = "ReleaseCapture")]
         static extern bool ReleaseCapture();
         [DllImport("user32", EntryPoint = "PostMessage")]
-        static extern bool PostMessage(int hWnd, int Mwg, int wParam, int lParam);
-        private const int WM_SysCommand = 0x112;
-        private const int OneMsgNum = 0xF017;
+        static extern bool PostMessage(int hWnd, int Msg, int wParam, int lParam);
+        private const int WM_SYSCOMMAND = 0x112;
+        private const int SC_DRAGMOVE = 0xF017;
         private void menuMain_MouseDown(object sender, MouseEventArgs e)
         {
             // Releasing the mouse capture before posting the system command lets Windows take over
             // and drag the borderless form.
             ReleaseCapture();
-            PostMessage((int)this.Handle, WM_SysCommand, OneMsgNum, 0);
+            PostMessage((int)this.Handle, WM_SYSCOMMAND, SC_DRAGMOVE, 0);
         }
         #endregion
         #region Main form exit procedure

@@ -22,8 +22,8 @@ namespace SOLVIVIA.FendeNix
         private bool isMainWindow = false;
         private BranenoMenuStyle MenuStyle = BranenoMenuStyle.BRANENO_MENU_NORMAL;
 
-        const int WM_SysCommand = 0x112;
-        const int OneMsgNum = 0xF017;
+        const int WM_SYSCOMMAND = 0x112;
+        const int SC_DRAGMOVE = 0xF017;
 
         public MainExitCallback MainExit = null;
 
@@ -31,7 +31,7 @@ namespace SOLVIVIA.FendeNix
         private static extern bool ReleaseCapture();
 
         [DllImport("user32", EntryPoint = "PostMessage")]
-        private static extern bool PostMessage(int hWnd, int Mwg, int wParam, int lParam);
+        private static extern bool PostMessage(int hWnd, int Msg, int wParam, int lParam);
 
         public BranenoMenu()
         {
@@ -141,7 +141,7 @@ namespace SOLVIVIA.FendeNix
                 // Posting WM_SYSCOMMAND with this code makes the strip act as a window drag
                 // handle.
                 ReleaseCapture();
-                PostMessage(form.Handle.ToInt32(), WM_SysCommand, OneMsgNum, 0);
+                PostMessage(form.Handle.ToInt32(), WM_SYSCOMMAND, SC_DRAGMOVE, 0);
                 base.OnMouseDown(mea);
             }
         }
