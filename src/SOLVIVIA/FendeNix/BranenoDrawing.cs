@@ -142,8 +142,7 @@ namespace SOLVIVIA.FendeNix
             // A wide area centres the square horizontally and aligns it to the bottom. A tall area
             // centres it vertically and aligns it left. Example: (0,0,30,21) with gap 2 gives
             // inner (2,2,26,17), side 16, offset 5, result (7,3,16,16).
-            Rectangle recta = new Rectangle(r.Left + (widthMoreThanHeight ? offsetToCenter : 0), r.Bottom - length - (widthMoreThanHeight ? 0 : offsetToCenter), length, length); ;
-            return recta;
+            return new Rectangle(r.Left + (widthMoreThanHeight ? offsetToCenter : 0), r.Bottom - length - (widthMoreThanHeight ? 0 : offsetToCenter), length, length);
         }
 
         // 获取矩形内指定边距、边线粗度居中的十字

@@ -1,14 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 
 namespace SOLVIVIA.FendeNix
 {
-    using System;
-    using System.Windows.Forms;
-    using System.Drawing;
-    using System.Drawing.Drawing2D;
-
     class BranenoMenuListItem : ToolStripMenuItem
     {
         private bool isMouseOver = false;
